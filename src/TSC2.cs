@@ -119,7 +119,7 @@ namespace xMain
 
         [System.CLSCompliantAttribute (false)]
         [System.Runtime.InteropServices.ComVisibleAttribute (false)]
-        public class TWinForm1Meta : Borland.Delphi.a
+        public class TWinForm1Meta : Borland.Delphi.TClass
         {
             public static xMain.TWinForm1.TWinForm1Meta Instance;
 

@@ -13,7 +13,7 @@ namespace Borland.Delphi
     }
 
     /// <summary>Base of a Delphi class reference (metaclass): the type that its instances have.</summary>
-    public class a
+    public class TClass
     {
         protected global::System.RuntimeTypeHandle FInstanceTypeHandle;
     }
