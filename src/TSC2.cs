@@ -199,14 +199,14 @@ namespace xMain.Units
         internal extern static void clearbuffer ();
 
         [DllImport ("TSCLib.dll", EntryPoint = "printlabel", CharSet = CharSet.Auto)]
-        internal extern static void printlabel ([MarshalAs (UnmanagedType.LPStr)]System.String NumberOfSet, [MarshalAs (UnmanagedType.LPStr)]System.String NumberOfCopoy);
+        internal extern static void printlabel ([MarshalAs (UnmanagedType.LPStr)]System.String NumberOfSet, [MarshalAs (UnmanagedType.LPStr)]System.String NumberOfCopy);
 
         /// <summary>
         /// Unlike the other imports, the numeric arguments here are 32-bit ints rather than
         /// strings.
         /// </summary>
         [DllImport ("TSCLib.dll", EntryPoint = "windowsfont", CharSet = CharSet.Auto)]
-        internal extern static void windowsfont (int X, int Y, int FontHeight, int Rotation, int FontStyle, int FontUnderline, [MarshalAs (UnmanagedType.LPStr)]System.String FaceName, [MarshalAs (UnmanagedType.LPStr)]System.String TextContect);
+        internal extern static void windowsfont (int X, int Y, int FontHeight, int Rotation, int FontStyle, int FontUnderline, [MarshalAs (UnmanagedType.LPStr)]System.String FaceName, [MarshalAs (UnmanagedType.LPStr)]System.String TextContent);
 
         static xMain ()
         {

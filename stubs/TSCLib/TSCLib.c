@@ -63,16 +63,16 @@ void barcode (const char *X, const char *Y, const char *CodeType, const char *He
                Narrow, Wide, Code);
 }
 
-void printlabel (const char *NumberOfSet, const char *NumberOfCopoy)
+void printlabel (const char *NumberOfSet, const char *NumberOfCopy)
 {
-    writeline ("PRINT %s,%s", NumberOfSet, NumberOfCopoy);
+    writeline ("PRINT %s,%s", NumberOfSet, NumberOfCopy);
 }
 
 /* The real library draws the text in the named font as a bitmap; a renderer is not rebuilt,
  * so this writes one plain line with all the values. */
 void windowsfont (int X, int Y, int FontHeight, int Rotation, int FontStyle, int FontUnderline,
-                  const char *FaceName, const char *TextContect)
+                  const char *FaceName, const char *TextContent)
 {
     writeline ("WINDOWSFONT %d,%d,%d,%d,%d,%d,\"%s\",\"%s\"", X, Y, FontHeight, Rotation, FontStyle,
-               FontUnderline, FaceName, TextContect);
+               FontUnderline, FaceName, TextContent);
 }
