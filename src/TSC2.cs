@@ -137,8 +137,7 @@ namespace xMain
 
             public virtual System.Object CreateInstance ()
             {
-                object Result = new xMain.TWinForm1 ();
-                return Result;
+                return new xMain.TWinForm1 ();
             }
         }
 
